@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class KillPlayerScript : MonoBehaviour {
+
+	public AudioClip splat;
+	public AudioClip smack;
+
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		if (other.gameObject.tag == "Player") {
+			PlayerMovementScript script = other.GetComponent(typeof(PlayerMovementScript)) as PlayerMovementScript;
+			// Sounds play from this obstacle because Death destroys the player's object.
+			script.Death();
+			audio.PlayOneShot(splat);
+			audio.PlayOneShot(smack);
+		}
+	}
+}
