@@ -1,4 +1,4 @@
-// The start: the host's part. It builds scene 0 in code and runs frames from typed input.
+// The start, the host's part: builds scene 0 in code and runs frames from typed input.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -15,7 +15,7 @@ public static class Program {
 		for (string line; (line = Console.ReadLine()) != null;) Console.WriteLine(Step(line));
 	}
 
-	// A number runs that many frames; else one frame with these keys and, as x,y, the mouse.
+	// A number N runs N frames; else one frame with these keys and the mouse at x,y.
 	public static string Step (string line)
 	{
 		if (!int.TryParse(line, out int frames)) {
@@ -75,11 +75,11 @@ public static class Program {
 		manager.SetActive(false);
 		GameManagerScript game = manager.AddComponent<GameManagerScript>();
 		game.Prefabs = new();
-		game.spawnValues = new Vector2(8, 2);
+		game.spawnValues = new Vector2(8, 1.5f);
 		game.pipeCount = 3;
 		game.startWait = 1;
 		game.spawnWait = game.waveWait = 2;
-		for (int gap = 3; gap < 5; gap++) {
+		for (int gap = 4; gap < 6; gap++) {
 			GameObject pipe = Make("Pipe", prefabs, 0, 0, 1, 1);
 			pipe.AddComponent<PipeMainScript>().speed = 3;
 			pipe.AddComponent<DestroyObjectOnTouchScript>();

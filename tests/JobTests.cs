@@ -15,7 +15,7 @@ public class JobTests {
 		Lines("", "");
 	}
 
-	static string Lines (params string[] lines) => lines.Aggregate("", (state, line) => Step(line));
+	static string Lines (params string[] lines) => lines.Aggregate("", (_, line) => Step(line));
 	static GameObject[] Pipes => Scene.objects.Where(o => On(o) && o.GetComponent<PipeMainScript>() != null).ToArray();
 	static GameObject Pipe (float x, float y) => (GameObject)UnityEngine.Object.Instantiate(manager.GetComponent<GameManagerScript>().Prefabs[0], new Vector3(x, y), Quaternion.identity);
 
@@ -66,7 +66,7 @@ public class JobTests {
 		// Start a frame later; then 0.5 s, a pipe, 0.5 s, a pipe, 0.5 + 1 s, a pipe.
 		foreach (string step in new[] { "30 0", "1 1", "29 1", "1 2", "89 2", "1 3" })
 			Assert.Contains("pipes=" + step[^1], Lines(step[..^2]));
-		Assert.All(Pipes, p => Assert.InRange(p.transform.position.y, -2, 2));
+		Assert.All(Pipes, p => Assert.InRange(p.transform.position.y, -1.5, 1.5));
 		Assert.Contains(Pipes, p => p.transform.position.x == 8);
 		manager.SetActive(false);
 		Lines("100");

@@ -77,7 +77,6 @@ namespace UnityEngine {
 
 		internal List<MonoBehaviour> scripts => components.OfType<MonoBehaviour>().ToList();
 
-		// Awake, once a script, when it first runs.
 		internal void Wake ()
 		{
 			foreach (MonoBehaviour m in scripts.Where(m => activeInHierarchy && !m.awoken)) {
@@ -119,7 +118,7 @@ namespace UnityEngine {
 		public Vector3 localPosition, localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation;
 
-		Vector3 origin => parent == null ? new Vector3() : parent.position;
+		Vector3 origin => parent == null ? default : parent.position;
 		public Vector3 position { get => origin + localPosition; set => localPosition = value - origin; }
 
 		public void Rotate (float x, float y, float z) => rotation.eulerAngles += new Vector3(x, y, z);
@@ -232,7 +231,6 @@ namespace UnityEngine {
 		public static void LoadLevel (int index) => loading = levels[index];
 	}
 
-	// The start runs it a frame at a time.
 	public static class Scene {
 		public static List<GameObject> objects = new();
 		static List<(MonoBehaviour owner, IEnumerator body, float wake)> routines = new();
@@ -273,7 +271,7 @@ namespace UnityEngine {
 					}
 			touching = now;
 
-			Collider2D under = colliders.FirstOrDefault(c => Overlap(c, Input.mousePosition, new Vector2()));
+			Collider2D under = colliders.FirstOrDefault(c => Overlap(c, Input.mousePosition, default));
 			if (under != hovered) {
 				hovered?.gameObject.Send("OnMouseExit");
 				under?.gameObject.Send("OnMouseEnter");
