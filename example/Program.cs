@@ -28,11 +28,12 @@ public static class Program {
 		}
 		for (int i = 0; i < frames; i++) Scene.Frame();
 		return $"t={Time.time:0.00} menu={On(menu)} player={On(player)} retry={On(retry)} score={score.text}/{shadow.text}"
-			+ $" y={(On(player) ? player.transform.position.y.ToString("0.00") : "-")} pipes={Scene.objects.Count(o => On(o) && o.GetComponent<PipeMainScript>() != null)}"
+			+ $" y={(On(player) ? player.transform.position.y.ToString("0.00") : "-")} pipes={Pipes.Length}"
 			+ $" survived=\"{survived.text}\" hat={On(hat)} offset={background.GetComponent<Renderer>().material.mainTextureOffset.x:0.00}";
 	}
 
 	public static bool On (GameObject o) => o.activeInHierarchy;
+	public static GameObject[] Pipes => Scene.objects.Where(o => On(o) && o.GetComponent<PipeMainScript>() != null).ToArray();
 
 	static GameObject Make (string name, GameObject parent = null, float x = 0, float y = 0, float width = 0, float height = 0)
 	{

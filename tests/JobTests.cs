@@ -16,7 +16,6 @@ public class JobTests {
 	}
 
 	static string Lines (params string[] lines) => lines.Aggregate("", (_, line) => Step(line));
-	static GameObject[] Pipes => Scene.objects.Where(o => On(o) && o.GetComponent<PipeMainScript>() != null).ToArray();
 	static GameObject Pipe (float x, float y) => (GameObject)UnityEngine.Object.Instantiate(manager.GetComponent<GameManagerScript>().Prefabs[0], new Vector3(x, y), Quaternion.identity);
 
 	[Fact]
