@@ -95,23 +95,23 @@ public class PlayerMovementScript : MonoBehaviour {
 	public void Death()
 	{
 		// Gib spawning
-		Rigidbody2D rigidbody2D = Instantiate (head, headPos.position, headPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (chest, chestPos.position, chestPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (leg, legPos.position, legPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (leg, legPos.position, legPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (tail, tailPos.position, tailPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (blood, transform.position, transform.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (blood2, transform.position, transform.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (blood3, transform.position, transform.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (blood4, transform.position, transform.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (blood, transform.position, transform.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGib, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGib, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGib, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		rigidbody2D = Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation) as Rigidbody2D;
-		GameObject explode = Instantiate (explosion, transform.position, transform.rotation) as GameObject;
+		Instantiate (head, headPos.position, headPos.rotation);
+		Instantiate (chest, chestPos.position, chestPos.rotation);
+		Instantiate (leg, legPos.position, legPos.rotation);
+		Instantiate (leg, legPos.position, legPos.rotation);
+		Instantiate (tail, tailPos.position, tailPos.rotation);
+		Instantiate (blood, transform.position, transform.rotation);
+		Instantiate (blood2, transform.position, transform.rotation);
+		Instantiate (blood3, transform.position, transform.rotation);
+		Instantiate (blood4, transform.position, transform.rotation);
+		Instantiate (blood, transform.position, transform.rotation);
+		Instantiate (rocketGib, rocketPos.position, rocketPos.rotation);
+		Instantiate (rocketGib, rocketPos.position, rocketPos.rotation);
+		Instantiate (rocketGib, rocketPos.position, rocketPos.rotation);
+		Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation);
+		Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation);
+		Instantiate (rocketGibBig, rocketPos.position, rocketPos.rotation);
+		Instantiate (explosion, transform.position, transform.rotation);
 
 		// Destroy takes effect at the end of the frame, so the lines below still run.
 		Destroy (gameObject);
