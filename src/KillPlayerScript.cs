@@ -8,9 +8,8 @@ public class KillPlayerScript : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		if (other.gameObject.tag == "Player") {
-			PlayerMovementScript script = other.GetComponent(typeof(PlayerMovementScript)) as PlayerMovementScript;
 			// Sounds play from this obstacle because Death destroys the player's object.
-			script.Death();
+			other.GetComponent<PlayerMovementScript>().Death();
 			audio.PlayOneShot(splat);
 			audio.PlayOneShot(smack);
 		}

@@ -6,7 +6,7 @@ public class SurvivedWavesScript : MonoBehaviour {
     void Awake()
     {
         // Looked up once; scoreObj must carry a PlayerMovementScript.
-        playerMovementScript = scoreObj.GetComponent("PlayerMovementScript") as PlayerMovementScript;
+        playerMovementScript = scoreObj.GetComponent<PlayerMovementScript>();
     }
 
 

@@ -68,9 +68,7 @@ namespace UnityEngine {
 			return c;
 		}
 
-		public T GetComponent<T> () where T : Component => (T)GetComponent(typeof(T));
-		public Component GetComponent (Type type) => components.FirstOrDefault(type.IsInstanceOfType);
-		public Component GetComponent (string type) => components.FirstOrDefault(c => c.GetType().Name == type);
+		public T GetComponent<T> () where T : Component => components.OfType<T>().FirstOrDefault();
 
 		internal List<GameObject> Children () => Scene.objects.Where(o => o.transform.parent == transform).ToList();
 		internal IEnumerable<GameObject> Tree () => Children().SelectMany(o => o.Tree()).Prepend(this);
@@ -98,7 +96,6 @@ namespace UnityEngine {
 		public GUIText guiText => GetComponent<GUIText>();
 
 		public T GetComponent<T> () where T : Component => gameObject.GetComponent<T>();
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
 	}
 
 	public class MonoBehaviour : Component {
