@@ -46,7 +46,7 @@ public class PlayerMovementScript : MonoBehaviour {
 	void Update ()
 	{
 	// Score text refreshes every frame from the int field.
-	scoreText.text = string.Empty + score;
+	scoreText.text = score.ToString();
 		anim.SetFloat("vSpeed", rigidbody2D.velocity.y);
 
 		//For jumping
